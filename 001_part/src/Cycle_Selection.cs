@@ -214,7 +214,7 @@ public class Cycle_Selection : MonoBehaviour, IGSSInAppPurchases, RewardedVideoL
 
     public void PurchaseFailed(string Id)
     {
-        if (GSSInAppPurchases.instance.SKUS[0].ID.Equals(Id))
+        if (PELDERIXInAppPurchases.instance.SKUS[0].ID.Equals(Id))
         {
             Debug.Log("######################## Remove Ads InApp Canceled ###########################");
         }
@@ -225,7 +225,7 @@ public class Cycle_Selection : MonoBehaviour, IGSSInAppPurchases, RewardedVideoL
     /// </summary>
     public void PurchaseSuccessful(string Id)
     {
-        if (Id.Equals(GSSInAppPurchases.instance.SKUS[2].ID))
+        if (Id.Equals(PELDERIXInAppPurchases.instance.SKUS[2].ID))
         {
             UnlockAllcycles();
         }
@@ -233,7 +233,7 @@ public class Cycle_Selection : MonoBehaviour, IGSSInAppPurchases, RewardedVideoL
 
     public void handlerIAPItem(string id)
     {
-        GSSInAppPurchases.PurchaseItem(id, this);
+        PELDERIXInAppPurchases.PurchaseItem(id, this);
 
     }
 
@@ -241,7 +241,7 @@ public class Cycle_Selection : MonoBehaviour, IGSSInAppPurchases, RewardedVideoL
 
     public void Buyallrobots()
     {
-        handlerIAPItem(GSSInAppPurchases.instance.SKUS[2].ID);
+        handlerIAPItem(PELDERIXInAppPurchases.instance.SKUS[2].ID);
     }
 
 

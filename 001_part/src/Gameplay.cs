@@ -5,10 +5,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using Consolidermobile;
-using UnityEngine.Assertions;
 using Random = UnityEngine.Random;
-using UnityEngine.Purchasing;
-using Prime31;
 
 public class Gameplay : MonoBehaviour
 {

@@ -206,7 +206,8 @@ public class MainMenu : MonoBehaviour, IGSSInAppPurchases
     {
         Mode_selection.SetActive(false);
         Impossible_levelsObj.SetActive(true);
-        levelimpVisible = 0;
+        // LeftImp, RightImp and Update read levelVisible, shared by both lists.
+        levelVisible = 0;
         bikeVisible = 0;
         // disabled AI on bicycle
         cycleAI.enabled = false;
@@ -291,6 +292,8 @@ public class MainMenu : MonoBehaviour, IGSSInAppPurchases
     public void BackToBicycleSelection()
     {
         bikeVisible = 0;
+        // The lock follows the bike shown, which starts again at the first.
+        Cycle_Selection.gsh.CheckCycles(Cycle_Selection.gsh.Cycle_no = bikeVisible);
         // bikeMaterial is a shared material, so changing its colour recolours every renderer that
         // uses it.
         bikeMaterial.color = bikeColors[bikeVisible];
@@ -356,6 +359,7 @@ public class MainMenu : MonoBehaviour, IGSSInAppPurchases
         // val below 10 belongs to stunts mode, and 10 or more belongs to impossible mode. This
         // decides which level panel gets closed.
         bikeVisible = 0;
+        Cycle_Selection.gsh.CheckCycles(Cycle_Selection.gsh.Cycle_no = bikeVisible);
         AdsUtility.showAd(false);
         bikeMaterial.color = bikeColors[bikeVisible];
         PlayerPrefs.SetInt(GameConstants.LevelSelected, val);
