@@ -151,7 +151,7 @@ public static class Scenes
 
     static void GameplayScene()
     {
-        SoundManager sound = Obj("Sound", null).AddComponent<SoundManager>();
+        SoundManager sound = Obj("SoundManager", null).AddComponent<SoundManager>();
         sound.buttonClickSound = Clip("click");
         sound.chainSound = Clip("chain");
         sound.raceSound = Clip("race");

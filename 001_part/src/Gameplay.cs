@@ -387,7 +387,7 @@ public class Gameplay : MonoBehaviour
 		if (currentLevel < 10) {
 			// Levels 0 to 9 step the saved selection and wrap back to 0 after the ninth.
 			if (PlayerPrefs.GetInt (GameConstants.LevelSelected, 0) + 1 < 10) {
-				PlayerPrefs.SetInt (GameConstants.LevelSelected, PlayerPrefs.GetInt (GameConstants.LevelSelected, 1) + 1);
+				PlayerPrefs.SetInt (GameConstants.LevelSelected, PlayerPrefs.GetInt (GameConstants.LevelSelected, 0) + 1);
 			} else {
 				PlayerPrefs.SetInt (GameConstants.LevelSelected, 0);
 			}
