@@ -197,8 +197,8 @@ public static class Scenes
         map.tag = GameConstants.MapTag;
         map.AddComponent<MapManager>();
         GameObject mapRect = Ui("Map", map);
-        mapRect.transform.position = new Vector3(100, 100, 0);
-        ((RectTransform)mapRect.transform).rect = new Rect(0, 0, 200, 200);
+        mapRect.transform.position = new Vector3(150, 100, 0);
+        ((RectTransform)mapRect.transform).rect = new Rect(0, 0, 200, 100);
         Picture("PlayerIcon", map, "PlayerIcon").gameObject.tag = "PlayerIcon";
         GameObject mapCamera = Obj("MapCamera", null, typeof(Camera));
         mapCamera.tag = GameConstants.MapCamera;

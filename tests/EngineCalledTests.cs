@@ -19,14 +19,14 @@ public class EngineCalledTests
         Image copy = MapManager.mapObjs[0].mapIcon;
         Assert.NotSame(icon, copy);
         Host.Run(0.1f);
-        Assert.Equal(new Vector3(150, 100, 0), copy.transform.position);
+        Assert.Equal(new Vector3(200, 100, 0), copy.transform.position);
         Assert.Equal("MapCanvas", copy.transform.parent.gameObject.name);
         owner.transform.position = new Vector3(1000, -1000, 0);
         Host.Run(0.1f);
-        Assert.Equal(new Vector3(200, 0, 0), copy.transform.position);
+        Assert.Equal(new Vector3(250, 50, 0), copy.transform.position);
         owner.transform.position = new Vector3(-1000, 1000, 0);
         Host.Run(0.1f);
-        Assert.Equal(new Vector3(0, 200, 0), copy.transform.position);
+        Assert.Equal(new Vector3(50, 150, 0), copy.transform.position);
         MapManager.RemoveMapObject(owner);
         Assert.False(copy);
         Assert.True(MapManager.mapObjs[0].mapIcon);

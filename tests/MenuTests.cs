@@ -68,11 +68,13 @@ public class MenuTests
         Assert.True(first);
         Host.Run(3);
         Assert.Equal(0.6f, Find<controlHub>().Vertical);
-        for (int i = 0; i < 10; i++)
+        int most = 0;
+        for (int i = 0; i < 9000; i++)
         {
-            Host.Run(3);
-            Assert.InRange(Object.FindObjectsOfType<Transform>().Count(t => t.gameObject.name.EndsWith("(Clone)")), 1, 5);
+            Engine.Frame(1f / 30);
+            most = System.Math.Max(most, Object.FindObjectsOfType<Transform>().Count(t => t.gameObject.name.EndsWith("(Clone)")));
         }
+        Assert.Equal(5, most);
         Assert.False(first);
     }
 
