@@ -12,6 +12,12 @@ public class MenuTests
         return !g.GetComponent<Button>().interactable && g.transform.GetChild(0).gameObject.activeSelf;
     }
 
+    // The idle bikes that BicycleAI has spawned.
+    static GameObject[] Clones()
+    {
+        return Object.FindObjectsOfType<Transform>().Where(t => t.gameObject.name.EndsWith("(Clone)")).Select(t => t.gameObject).ToArray();
+    }
+
     [Fact]
     public void SplashPlaysTheMovieAndOpensTheMenu()
     {
@@ -64,15 +70,15 @@ public class MenuTests
     {
         Open(GameConstants.MainMenuScene);
         Host.Run(0.1f);
-        GameObject first = GameObject.Find("DisplayBike1(Clone)") ?? GameObject.Find("DisplayBike2(Clone)") ?? GameObject.Find("DisplayBike3(Clone)") ?? GameObject.Find("DisplayBike4(Clone)");
-        Assert.True(first);
+        Assert.Single(Clones());
+        GameObject first = Clones()[0];
         Host.Run(3);
         Assert.Equal(0.6f, Find<controlHub>().Vertical);
         int most = 0;
         for (int i = 0; i < 9000; i++)
         {
             Engine.Frame(1f / 30);
-            most = System.Math.Max(most, Object.FindObjectsOfType<Transform>().Count(t => t.gameObject.name.EndsWith("(Clone)")));
+            most = System.Math.Max(most, Clones().Length);
         }
         Assert.Equal(5, most);
         Assert.False(first);

@@ -2,7 +2,6 @@
 // rely on, with only the members that the scripts and host/ call. See ../../README.md.
 using System;
 using System.Collections.Generic;
-using System.Reflection;
 
 namespace UnityEngine
 {
@@ -279,12 +278,12 @@ namespace UnityEngine
             get { return isEnabled; }
             set
             {
-                if (isEnabled != value && awoken && gameObject.activeInHierarchy)
+                bool changed = isEnabled != value;
+                isEnabled = value;
+                if (changed && awoken && gameObject.activeInHierarchy)
                 {
-                    isEnabled = value;
                     Engine.Call(this, value ? "OnEnable" : "OnDisable", null);
                 }
-                isEnabled = value;
             }
         }
     }
