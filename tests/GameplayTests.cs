@@ -211,8 +211,9 @@ public class GameplayTests
         Host.Run(0.1f);
         Assert.True(s.SoundAudioSource.clip == s.buttonClickSound && s.biCycleAudioSource.clip == s.raceSound && s.biCycleAudioSource.loop);
         s.PlaySound(5);
-        Host.Run(0.1f);
+        Host.Run(1f / 30);
         Assert.Equal(s.chainSound, s.biCycleAudioSource.clip);
+        Assert.True(s.biCycleAudioSource.mute && !s.SoundAudioSource.mute);
         string[] music = { "menuMusic", "gamePlayMusic", "levelFailMusic", "levelSuccessMusic" };
         for (int i = 0; i < 4; i++)
         {

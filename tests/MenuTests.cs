@@ -100,8 +100,13 @@ public class MenuTests
         Assert.True(Shown("ImpLevel1") && Shown("RightImp") && !Shown("LeftImp"));
         Do("click RightImp", "click LeftImp");
         Assert.True(Shown("ImpLevel1") && !Shown("ImpLevel2"));
-        Do("click BackImp");
+        Do("click RightImp", "click BackImp");
         Assert.True(Shown("Impossible") && !Shown("ImpossibleLevels"));
+        Do("click Impossible");
+        Assert.True(Shown("ImpLevel1") && !Shown("ImpLevel2"));
+        Do("click BackImp", "click Stunts");
+        Assert.True(Shown("Level1") && !Shown("Level9") && !Shown("Left"));
+        Do("click Back");
         Do("click BackToMenu");
         Assert.True(Find<BicycleAI>().enabled && !Shown("Stunts"));
         Do("key Escape");
@@ -111,7 +116,7 @@ public class MenuTests
     [Fact]
     public void BikeColourCardStoresTheLevelAndTheChosenBike()
     {
-        Open(GameConstants.MainMenuScene, ("unlockcycle2", 1));
+        Open(GameConstants.MainMenuScene, ("unlockcycle2", 1), (GameConstants.LevelsUnlocked, 2));
         Do("click Play", "click Impossible", "click ImpLevel1");
         Assert.Equal(10, PlayerPrefs.GetInt(GameConstants.LevelSelected));
         Assert.True(Shown("BikePanel") && !Shown("PreviousBike") && !Shown("ImpossibleLevels"));
@@ -121,6 +126,8 @@ public class MenuTests
         Assert.False(Shown("NextBike"));
         Do("click PreviousBike", "click PreviousBike", "click BackToLevels");
         Assert.True(Shown("StuntLevels") && !Shown("BikePanel"));
+        Do("click Right", "click Level2", "click BackToLevels");
+        Assert.True(Shown("Level1") && !Shown("Level2") && !Shown("Left"));
         Do("click Level1", "click NextBike", "click SelectBike");
         Assert.Equal(1, PlayerPrefs.GetInt(GameConstants.VehicleSelected));
         Assert.True(Shown("RiderPanel") && Shown("Rider1") && !Shown("BikePanel"));

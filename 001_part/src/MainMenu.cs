@@ -197,6 +197,7 @@ public class MainMenu : MonoBehaviour, IGSSInAppPurchases
 		levelSelectionObj.SetActive(true);
         // The menu AI stays off until back_Mode_sel turns it back on.
         levelVisible = 0;
+        ShowFirstLevel(levels);
 		bikeVisible = 0;
         // disabled AI on bicycle
         cycleAI.enabled = false;
@@ -208,6 +209,7 @@ public class MainMenu : MonoBehaviour, IGSSInAppPurchases
         Impossible_levelsObj.SetActive(true);
         // LeftImp, RightImp and Update read levelVisible, shared by both lists.
         levelVisible = 0;
+        ShowFirstLevel(Levels_Imp);
         bikeVisible = 0;
         // disabled AI on bicycle
         cycleAI.enabled = false;
@@ -348,6 +350,16 @@ public class MainMenu : MonoBehaviour, IGSSInAppPurchases
         levelSelectionObj.SetActive(true);
         vehicleSelectionObj.SetActive(false);
         levelVisible = 0;
+        ShowFirstLevel(levels);
+    }
+
+    // Shows only the first card of a level list, the one that levelVisible = 0 stands for.
+    void ShowFirstLevel(GameObject list)
+    {
+        for (int i = 0; i < list.transform.childCount; i++)
+        {
+            list.transform.GetChild(i).gameObject.SetActive(i == 0);
+        }
     }
 
     /// <summary>
