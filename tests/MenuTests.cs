@@ -106,8 +106,7 @@ public class MenuTests
         Assert.True(Shown("ImpLevel1") && !Shown("ImpLevel2"));
         Do("click BackImp", "click Stunts");
         Assert.True(Shown("Level1") && !Shown("Level9") && !Shown("Left"));
-        Do("click Back");
-        Do("click BackToMenu");
+        Do("click Back", "click BackToMenu");
         Assert.True(Find<BicycleAI>().enabled && !Shown("Stunts"));
         Do("key Escape");
         Assert.Contains("[ad: interstitial]", log.ToString());
