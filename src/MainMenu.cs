@@ -94,9 +94,9 @@ public class MainMenu : MonoBehaviour, IGSSInAppPurchases
     
 
     private void OnEnable()
-    {  int i = PlayerPrefs.GetInt("XP", 0);
-        Total_Xp_MM.text = "   "+ i.ToString("n0");
-        print("the value of coins" + i);
+    {  int xp = PlayerPrefs.GetInt("XP", 0);
+        Total_Xp_MM.text = "   "+ xp.ToString("n0");
+        print("the value of coins" + xp);
     }
 
 
@@ -143,16 +143,16 @@ public class MainMenu : MonoBehaviour, IGSSInAppPurchases
             UnlockEverything.SetActive(true);
         }
 
-        // Despite the name, these hold how many levels are unlocked. Cards with an index below the
-        // count lose their lock overlay (child 0), and the rest become non-interactable. The
-        // default of 1 opens only the first card.
-        int lockedLevels = PlayerPrefs.GetInt(GameConstants.LevelsUnlocked, 1);
+        // These hold how many levels are unlocked. Cards with an index below the count lose their
+        // lock overlay (child 0), and the rest become non-interactable. The default of 1 opens
+        // only the first card.
+        int unlockedLevels = PlayerPrefs.GetInt(GameConstants.LevelsUnlocked, 1);
         // The impossible count is offset by 9: the default 10 opens Levels_Imp child 0 only, and
         // the purchased value 20 opens children 0 to 10.
-        int lockedLevels_imp = PlayerPrefs.GetInt(GameConstants.LevelsUnlocked_imp, 10);
+        int unlockedLevels_imp = PlayerPrefs.GetInt(GameConstants.LevelsUnlocked_imp, 10);
         for (int i = 0; i < levels.transform.childCount; i++)
         {
-            if (i < lockedLevels)
+            if (i < unlockedLevels)
             {
                 levels.transform.GetChild(i).transform.GetChild(0).gameObject.SetActive(false);
             }
@@ -163,7 +163,7 @@ public class MainMenu : MonoBehaviour, IGSSInAppPurchases
         }
         for (int i = 0; i < Levels_Imp.transform.childCount; i++)
         {
-            if (i < lockedLevels_imp - 9)
+            if (i < unlockedLevels_imp - 9)
             {
                 Levels_Imp.transform.GetChild(i).transform.GetChild(0).gameObject.SetActive(false);
             }
