@@ -5,9 +5,6 @@ public class SplashScript_Legacy : UnityEngine.MonoBehaviour
 {
     public UnityEngine.Transform splash;
 
-    public SplashScript_Legacy()
-    {
-    }
     public virtual void LateUpdate()
     {
         // Unity hands back a copy of the particle array, so the energy changes below only take
@@ -16,12 +13,9 @@ public class SplashScript_Legacy : UnityEngine.MonoBehaviour
 
         for (int index = 0; index < GetComponent<UnityEngine.ParticleEmitter>().particleCount; index++)
         {
-            if ((particles[index].energy <= GetComponent<UnityEngine.ParticleEmitter>().maxEnergy))
+            if (particles[index].energy > GetComponent<UnityEngine.ParticleEmitter>().maxEnergy)
             {
-            }
-            else
-            {
-                UnityEngine.Transform splashInstance = UnityEngine.Object.Instantiate(splash, particles[index].position, UnityEngine.Quaternion.identity) as UnityEngine.Transform;
+                UnityEngine.Transform splashInstance = UnityEngine.Object.Instantiate(splash, particles[index].position, UnityEngine.Quaternion.identity);
                 // Zero energy ends the particle on the emitter's next update.
                 particles[index].energy = 0;
                 UnityEngine.Object.Destroy(splashInstance.gameObject, 0.5f);
@@ -30,9 +24,5 @@ public class SplashScript_Legacy : UnityEngine.MonoBehaviour
 
         // Writing the array back applies the zeroed energies.
         GetComponent<UnityEngine.ParticleEmitter>().particles = particles;
-    }
-
-    public virtual void Main()
-    {
     }
 }
