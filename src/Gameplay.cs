@@ -392,12 +392,12 @@ public class Gameplay : MonoBehaviour
 				PlayerPrefs.SetInt (GameConstants.LevelSelected, 0);
 			}
 		} else {
-			// From level 10 on, a separate unlock counter moves forward instead, and is set to 20
-			// once it would reach GameConstants.NumberOfLevels.
+			// From level 10 on, a separate unlock counter moves forward instead, and is held at
+			// GameConstants.NumberOfLevels once it would reach it.
 			if (PlayerPrefs.GetInt (GameConstants.LevelsUnlocked_imp, 10) + 1 < GameConstants.NumberOfLevels) {
 				PlayerPrefs.SetInt (GameConstants.LevelsUnlocked_imp, PlayerPrefs.GetInt (GameConstants.LevelsUnlocked_imp, 10) + 1);
 			} else {
-				PlayerPrefs.SetInt (GameConstants.LevelsUnlocked_imp, 20);
+				PlayerPrefs.SetInt (GameConstants.LevelsUnlocked_imp, GameConstants.NumberOfLevels);
 			}
 		}
 
