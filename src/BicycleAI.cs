@@ -21,7 +21,7 @@ public class BicycleAI : MonoBehaviour
         if (generate && count < 5)
         {
             currentBike = Instantiate(bikes[Random.Range(0, bikes.Length)], transform.position, transform.rotation);
-            StartCoroutine(DestroyCicyle(currentBike));
+            StartCoroutine(DestroyBicycle(currentBike));
             generate = false;
             count++;
         }
@@ -37,7 +37,7 @@ public class BicycleAI : MonoBehaviour
         }
     }
 
-    IEnumerator DestroyCicyle(GameObject bike)
+    IEnumerator DestroyBicycle(GameObject bike)
     {
         // Integer Random.Range gives 2, 3 or 4 seconds before the next spawn is allowed.
         yield return new WaitForSeconds(Random.Range(2, 5));

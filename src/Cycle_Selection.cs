@@ -237,7 +237,7 @@ public class Cycle_Selection : MonoBehaviour, IGSSInAppPurchases, RewardedVideoL
 
     }
 
-    //				BUY ALL ROBOTS 	//
+    //				BUY ALL BIKES 	//
 
     public void Buyallrobots()
     {

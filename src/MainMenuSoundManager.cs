@@ -125,14 +125,14 @@ public class MainMenuSoundManager : MonoBehaviour
     /// <param name="pLooped"></param>
     /// <param name="pPitch"></param>
     /// <returns></returns>
-    IEnumerator PlaySoundWithDelay(AudioClip pSound, float pDelay, bool pLooped, float pPitch,float volum)
+    IEnumerator PlaySoundWithDelay(AudioClip pSound, float pDelay, bool pLooped, float pPitch,float pVolume)
     {
         // All menu sounds share one source, so a new sound replaces the clip of one still playing.
         yield return new WaitForSeconds(pDelay);
         SoundAudioSource.clip = pSound;
         SoundAudioSource.loop = pLooped;
         SoundAudioSource.pitch = pPitch;
-        SoundAudioSource.volume = volum;
+        SoundAudioSource.volume = pVolume;
         SoundAudioSource.mute = false;
         SoundAudioSource.Play();
         yield return new WaitForSeconds(pSound.length);

@@ -132,27 +132,27 @@ public class SoundManager : MonoBehaviour
 		}
 	}
 	
-	IEnumerator PlayBrakeSoundWithDelay(AudioClip pSound, float pDelay, bool pLooped, float pPitch,float volum)
+	IEnumerator PlayBrakeSoundWithDelay(AudioClip pSound, float pDelay, bool pLooped, float pPitch,float pVolume)
 	{
 		
 		yield return new WaitForSeconds(pDelay);
 		biCycleAudioSource.clip = pSound;
 		biCycleAudioSource.loop = pLooped;
 		biCycleAudioSource.pitch = pPitch;
-		biCycleAudioSource.volume = volum;
+		biCycleAudioSource.volume = pVolume;
 		biCycleAudioSource.mute = false;
 		biCycleAudioSource.Play();
 		yield return new WaitForSeconds(pSound.length);
 		
 	}
     
-    IEnumerator PlaySoundWithDelay(AudioClip pSound, float pDelay, bool pLooped, float pPitch,float volum)
+    IEnumerator PlaySoundWithDelay(AudioClip pSound, float pDelay, bool pLooped, float pPitch,float pVolume)
 	{
 		yield return new WaitForSeconds(pDelay);
 		SoundAudioSource.clip = pSound;
 		SoundAudioSource.loop = pLooped;
 		SoundAudioSource.pitch = pPitch;
-		SoundAudioSource.volume = volum;
+		SoundAudioSource.volume = pVolume;
 		SoundAudioSource.mute = false;
 		SoundAudioSource.Play();
 		if (pSound == chainSound)
@@ -172,13 +172,13 @@ public class SoundManager : MonoBehaviour
 		
 	}
 	
-	IEnumerator PlaySoundWithDelay(AudioSource pAudioSource, AudioClip pSound, float pDelay, bool pLooped, float pPitch,float volum)
+	IEnumerator PlaySoundWithDelay(AudioSource pAudioSource, AudioClip pSound, float pDelay, bool pLooped, float pPitch,float pVolume)
 	{
 		yield return new WaitForSeconds(pDelay);
 		pAudioSource.clip = pSound;
 		pAudioSource.loop = pLooped;
 		pAudioSource.pitch = pPitch;
-		pAudioSource.volume = volum;
+		pAudioSource.volume = pVolume;
 		pAudioSource.mute = false;
 		pAudioSource.Play();
 		if (pSound == chainSound)
